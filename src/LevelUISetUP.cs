@@ -23,7 +23,7 @@ public class LevelUISetUP : MonoBehaviour {
         // keep their default lock overlay.
         if (PlayerPrefs.GetString ("unlock" + this.name).Equals ("" + this.name)) {
             LocedkORUnlocked (false);
-            if (PlayerPrefs.GetString ("completed" + this.name).Equals ("" + this.name)) {
+            if (PlayerPrefs.GetString ("Score" + this.name).Equals ("" + this.name)) {
                 SetLockText ("This Level Completed");
                 setLevelColor (Color.yellow);
             } else {

@@ -33,6 +33,7 @@ namespace Scripts.Controler_CS
                 {
                     Timing_status = false;
                     Debug.Log("Time Out");
+                    BallController.Instance.PauseTheGame();
                     DraraRex.ScoreManagerWinLose.Instance.Open_CountDown_Panel();
                 }
             }
