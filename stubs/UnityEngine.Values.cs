@@ -115,7 +115,7 @@ namespace UnityEngine {
 
         // The maximum is excluded.
         public static int Range (int min, int max) {
-            return min < max ? generator.Next (min, max) : min;
+            return generator.Next (min, max);
         }
 
         public static float Range (float min, float max) {
