@@ -137,11 +137,12 @@ public class MenuTests {
         Commands.Click ("AchieveLeader", "updateAchieve");
         Assert.Equal (40, PlayGamesPlatform.Instance.steps["YOUR_INCREMENTAL_ACHIEVEMENT_ID"]);
 
+        System.IO.TextWriter output = System.Console.Out;
         System.IO.StringWriter shown = new System.IO.StringWriter ();
         System.Console.SetOut (shown);
         Commands.Click ("AchieveLeader", "showLeader");
         Commands.Click ("AchieveLeader", "showAchieve");
-        System.Console.SetOut (new System.IO.StreamWriter (System.Console.OpenStandardOutput ()) { AutoFlush = true });
+        System.Console.SetOut (output);
         Assert.Contains ("YOUR_LEADERBOARD_ID 2300", shown.ToString ());
         Assert.Contains ("YOUR_INCREMENTAL_ACHIEVEMENT_ID 40 steps", shown.ToString ());
     }
