@@ -27,9 +27,12 @@ public static class Program {
 /// </summary>
 public static class Commands {
 
+    static Commands () {
+        Scenes.Register ();
+    }
+
     // A fresh start in the named scene, after its first frame.
     public static void Open (string scene) {
-        Scenes.Register ();
         Application.has_quit = false;
         EngineLoop.Reset ();
         SceneManager.LoadScene (scene);

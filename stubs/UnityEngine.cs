@@ -105,15 +105,13 @@ namespace UnityEngine {
         // Like the engine's serializer, null lists and arrays that it would save start out empty.
         public T AddComponent<T> () where T : Component, new () {
             T component = new T ();
-            for (Type type = typeof (T); type != typeof (MonoBehaviour) && type != typeof (Component); type = type.BaseType) {
-                foreach (FieldInfo field in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                    bool saved = field.IsPublic || field.IsDefined (typeof (SerializeField));
-                    bool list = field.FieldType.IsArray || (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition () == typeof (List<>));
-                    if (saved && list && field.GetValue (component) == null) {
-                        field.SetValue (component, field.FieldType.IsArray
-                            ? Array.CreateInstance (field.FieldType.GetElementType (), 0)
-                            : Activator.CreateInstance (field.FieldType));
-                    }
+            foreach (FieldInfo field in EngineLoop.OwnFields (typeof (T))) {
+                bool saved = field.IsPublic || field.IsDefined (typeof (SerializeField));
+                bool list = field.FieldType.IsArray || (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition () == typeof (List<>));
+                if (saved && list && field.GetValue (component) == null) {
+                    field.SetValue (component, field.FieldType.IsArray
+                        ? Array.CreateInstance (field.FieldType.GetElementType (), 0)
+                        : Activator.CreateInstance (field.FieldType));
                 }
             }
             Attach (component);
@@ -381,15 +379,20 @@ namespace UnityEngine {
             Dictionary<Object, Object> copies = new Dictionary<Object, Object> ();
             GameObject copy = CopyTree (original, null, copies);
             foreach (var pair in copies.Where (p => p.Key is Component && !(p.Key is Transform)).ToList ()) {
-                for (Type type = pair.Key.GetType (); type != typeof (MonoBehaviour) && type != typeof (Component); type = type.BaseType) {
-                    foreach (FieldInfo field in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                        field.SetValue (pair.Value, CopyValue (field.GetValue (pair.Key), copies));
-                    }
+                foreach (FieldInfo field in OwnFields (pair.Key.GetType ())) {
+                    field.SetValue (pair.Value, CopyValue (field.GetValue (pair.Key), copies));
                 }
             }
             copy.name = original.name + "(Clone)";
             copy.SetActive (true);
             return copy;
+        }
+
+        // A component's own fields, without the engine's bookkeeping in Component and MonoBehaviour.
+        internal static IEnumerable<FieldInfo> OwnFields (Type type) {
+            for (; type != typeof (MonoBehaviour) && type != typeof (Component); type = type.BaseType) {
+                foreach (FieldInfo field in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) yield return field;
+            }
         }
 
         static GameObject CopyTree (GameObject original, Transform parent, Dictionary<Object, Object> copies) {
