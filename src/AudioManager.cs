@@ -67,7 +67,7 @@ public class AudioManager : MonoBehaviour {
 
     public void wrong_collection_Play () {
         if (SetGetStore.OnOffAudio == 0) {
-            if (click_sound.isPlaying) {
+            if (wrong_coin_collection_sound.isPlaying) {
                 wrong_coin_collection_sound.Stop ();
             }
             wrong_coin_collection_sound.Play ();

@@ -153,10 +153,9 @@ public class BallController : MonoBehaviour
             if (ball != null)
             {
                 ball.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
-                // The saved velocity is given back as a force, not set directly, so the motion
-                // after resuming can differ from before the pause.
-                ball.GetComponent<Rigidbody2D>().AddForce(balls_velocity[i]);
-                ball.GetComponent<Rigidbody2D>().AddTorque(balls_Angularvelocity[i]);
+                // The saved velocities are given back as they were, so the motion carries on.
+                ball.GetComponent<Rigidbody2D>().velocity = balls_velocity[i];
+                ball.GetComponent<Rigidbody2D>().angularVelocity = balls_Angularvelocity[i];
                 ball.GetComponent<Rigidbody2D>().WakeUp();
                 i++;
             }

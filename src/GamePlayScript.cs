@@ -18,7 +18,7 @@ public class GamePlayScript : MonoBehaviour {
             // turns a needle once.
             if (Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Began) {
                 Vector2 touchpos = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
-                RaycastHit2D hit = Physics2D.Raycast (touchpos, Input.GetTouch (0).position);
+                RaycastHit2D hit = Physics2D.Raycast (touchpos, Vector2.zero);
                 if (hit.collider != null) {
                     if (hit.collider.tag == "point_roller") {
                         // Looked up again by name, so two objects sharing a name will resolve to

@@ -39,7 +39,7 @@ public class GamePlaytutorial : MonoBehaviour {
     void Update () {
         if (Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Began) {
             Vector2 touchpos = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
-            RaycastHit2D hit = Physics2D.Raycast (touchpos, Input.GetTouch (0).position);
+            RaycastHit2D hit = Physics2D.Raycast (touchpos, Vector2.zero);
             if (hit.collider != null) {
                 if (hit.collider.tag == "point_roller") {
                     click_obj = GameObject.Find (hit.collider.name).GetComponent<Transform> ();

@@ -139,6 +139,8 @@ public class LevelUIManager : MonoBehaviour {
     }
 
     public void StartDraging () {
+        // A drag that starts within a second of the last one's release keeps the snap waiting.
+        StopAllCoroutines ();
         dragging = true;
     }
 

@@ -47,6 +47,7 @@ public class TxtAni : MonoBehaviour {
         GetComponent<Transform> ().position = x_pos;
         move_now = true;
         star_time = 1f;
+        GetComponent<Text> ().color = my_color1;
         GetComponent<Text> ().text = "" + val;
         Debug.Log ("this" + val);
     }

@@ -42,7 +42,7 @@ namespace UnityEngine {
     public class Animator : Component {
         public string state;
 
-        public void Play (string stateName) {
+        public void Play (string stateName, int layer = -1, float normalizedTime = 0) {
             state = stateName;
         }
     }
@@ -94,12 +94,13 @@ namespace UnityEngine {
         public RigidbodyType2D bodyType;
         bool sleeping;
 
+        // A force acts over one physics step on a body of mass 1.
         public void AddForce (Vector2 force) {
-            velocity += force;
+            velocity += force * Time.fixedDeltaTime;
         }
 
         public void AddTorque (float torque) {
-            angularVelocity += torque;
+            angularVelocity += torque * Time.fixedDeltaTime;
         }
 
         public void Sleep () {
@@ -138,14 +139,22 @@ namespace UnityEngine {
     public static class Physics2D {
         static HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)> ();
 
-        // The collider of the active object nearest to origin, within half a unit.
+        // The first collider along the ray from origin, each a disc of half a unit around its
+        // active object; discs holding origin come first, the nearest centre first. A zero
+        // direction tests origin alone.
         public static RaycastHit2D Raycast (Vector2 origin, Vector2 direction) {
             RaycastHit2D hit = new RaycastHit2D ();
-            float nearest = 0.5f;
+            float nearest = float.MaxValue, along = float.MaxValue;
+            float length = Vector2.Distance (direction, Vector2.zero);
             foreach (Collider2D collider in Object.FindObjectsOfType<Collider2D> ()) {
-                float distance = Vector2.Distance (origin, collider.transform.position);
-                if (distance < nearest || (hit.collider == null && distance <= nearest)) {
+                Vector2 offset = (Vector2) collider.transform.position - origin;
+                float distance = Vector2.Distance (offset, Vector2.zero);
+                float ahead = length == 0 ? 0 : (offset.x * direction.x + offset.y * direction.y) / length;
+                float aside = 0.25f - (distance * distance - ahead * ahead);
+                float reach = distance <= 0.5f ? 0 : ahead > 0 && aside >= 0 ? ahead - (float) Math.Sqrt (aside) : float.MaxValue;
+                if (reach < along || (reach == along && reach < float.MaxValue && distance < nearest)) {
                     hit.collider = collider;
+                    along = reach;
                     nearest = distance;
                 }
             }

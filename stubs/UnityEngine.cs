@@ -265,6 +265,10 @@ namespace UnityEngine {
             return StartCoroutine ((IEnumerator) Method (GetType (), methodName, 0).Invoke (this, null));
         }
 
+        public void StopAllCoroutines () {
+            routines.Clear ();
+        }
+
         public static void print (object message) {
             Debug.Log (message);
         }
@@ -451,6 +455,7 @@ namespace UnityEngine {
 
     public static class Time {
         public static float deltaTime { get { return EngineLoop.frame_time; } }
+        public static float fixedDeltaTime { get { return EngineLoop.frame_time; } }
     }
 
     public static class Screen {

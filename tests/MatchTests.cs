@@ -42,7 +42,7 @@ public class MatchTests {
         TimerCount.Instance.push_time = 100;
         ball.name = "Pushed";
         float speed = ball.GetComponent<Rigidbody2D> ().velocity.x;
-        Assert.InRange (ball.transform.position.x == -1 ? speed : -speed, 40f, 105f);
+        Assert.InRange (ball.transform.position.x == -1 ? speed : -speed, 40f * Time.fixedDeltaTime, 105f * Time.fixedDeltaTime);
         Commands.Wait (1.5f);
         Assert.True (Commands.Hit ("Pushed", "BallController"));
         Commands.Wait (2.5f);
@@ -58,6 +58,12 @@ public class MatchTests {
         Assert.Equal ((angle + 90) % 360, needle.eulerAngles.z);
         Assert.True (AudioManager.Instance.click_sound.isPlaying);
         Assert.True (Play.Get<ParticleSystem> ("ClickPart").isPlaying);
+        // A tap between needles turns none of them.
+        needle = GameObject.Find ("Board_needle11").transform;
+        angle = needle.eulerAngles.z;
+        Input.SetTouch (new Vector2 (0.5f, 0.5f));
+        EngineLoop.Step ();
+        Assert.Equal (angle, needle.eulerAngles.z);
     }
 
     [Fact]
@@ -246,6 +252,8 @@ public class MatchTests {
         GamePlaytutorial tutorial = Play.Get<GamePlaytutorial> ("GamePlaytutorial");
         Transform wall = GameObject.Find ("TutWall").transform;
         Commands.Wait (1.1f);
+        Input.SetTouch (new Vector2 (3.5f, 3.5f));
+        EngineLoop.Step ();
         for (int step = 0; step < 4; step++) {
             Assert.Equal (GameObject.Find (tutorial.stick_names[step]).transform.position, wall.position);
             Assert.False (TimerCount.Instance.timer_play);
@@ -262,6 +270,6 @@ public class MatchTests {
         Commands.Wait (3.1f);
         Commands.Hit ("TutBall1", "Buget_green");
         Assert.Equal (90, SetGetStore.match_score);
-        Assert.True (Play.Shown ("LosePanel"));
+        Assert.True (Play.Shown ("WinPanel"));
     }
 }

@@ -88,7 +88,7 @@ namespace Scripts
         {
             if (SetGetStore.total_score >= 500)
             {
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_500", 500, (bool success) =>
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_500", 100, (bool success) =>
                 {
                     // The callback ignores its success flag, so the incremental achievement is
                     // advanced whether or not this report succeeded.

@@ -142,9 +142,8 @@ namespace Scripts.DraraRex {
 
         public void Play_coin_collect () {
             AudioManager.Instance.Coin_Collection_Play ();
-            coinCollect.Play ("CoinCollect");
-            // The second Play on the same layer replaces the first straight away.
-            coinCollect.Play ("idle");
+            // Played from its start, so a collect during the last one shows again.
+            coinCollect.Play ("CoinCollect", -1, 0f);
         }
 
         public void Ball_Crashed () {
@@ -181,8 +180,9 @@ namespace Scripts.DraraRex {
 
         public void Open_WinorLosePanel () {
             Count_down_panel.SetActive (false);
-            // The win threshold is again 75% of match_point, 375 at the usual 500.
-            if (SetGetStore.match_score >= (SetGetStore.match_point * 75 / 100f)) {
+            // The win threshold is again 75% of match_point, 375 at the usual 500; the tutorial's is
+            // its 70 points.
+            if (SetGetStore.match_score >= (Toutorial_ennabled ? 70 : SetGetStore.match_point * 75 / 100f)) {
 
                 Admob_cs.Instance.ShowInterstitial ();
                 WiningPanel.Instance.startWin ();
@@ -216,6 +216,8 @@ namespace Scripts.DraraRex {
                 GiftText.text = "+3 Life";
             } else if (SetGetStore.match_score < 0) {
                 SetGetStore.match_score = 0;
+                score_txt.text = "" + SetGetStore.match_score;
+                score_coin.fillAmount = 0;
                 GiftText.text = "Score Set To 0";
             }
             Continue_Panel.SetActive (true);
