@@ -42,7 +42,7 @@ namespace UnityEngine {
     public class Animator : Component {
         public string state;
 
-        public void Play (string stateName, int layer = -1, float normalizedTime = 0) {
+        public void Play (string stateName, int layer, float normalizedTime) {
             state = stateName;
         }
     }
@@ -97,10 +97,6 @@ namespace UnityEngine {
         // A force acts over one physics step on a body of mass 1.
         public void AddForce (Vector2 force) {
             velocity += force * Time.fixedDeltaTime;
-        }
-
-        public void AddTorque (float torque) {
-            angularVelocity += torque * Time.fixedDeltaTime;
         }
 
         public void Sleep () {
