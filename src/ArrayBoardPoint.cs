@@ -126,11 +126,11 @@ public class ArrayBoardPoint : MonoBehaviour
                             // follow a known path.
                             if (tutorial_bool == false)
                             {
-                                Vector3 temp = needle.transform.eulerAngles;
+                                Vector3 angles = needle.transform.eulerAngles;
                                 // Random.Range(0, 2) returns 0 or 1, giving an even chance of +45
                                 // or -45 degrees.
-                                temp.z = Random.Range(0, 2) == 1 ? 45 : -45;
-                                needle.transform.eulerAngles = temp;
+                                angles.z = Random.Range(0, 2) == 1 ? 45 : -45;
+                                needle.transform.eulerAngles = angles;
                             }
 
                             needle.name = "Board_needle" + i + "" + j;

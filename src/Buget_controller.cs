@@ -40,21 +40,21 @@ public class Buget_controller : MonoBehaviour
         }
     }
 
-    public void Ball_filled_Buget_Change(GameObject filed_obj)
+    public void Ball_filled_Buget_Change(GameObject filled_obj)
     {
         // pos_index must be 0..3 for the swaps below; a basket not in the list gives -1 and
         // throws.
-        int pos_index = bugets.IndexOf(filed_obj);
-        print(filed_obj.name + "Index no :" + pos_index);
+        int pos_index = bugets.IndexOf(filled_obj);
+        print(filled_obj.name + "Index no :" + pos_index);
         // The ball colours are swapped in step with the baskets so each dropped colour still has a
         // matching basket.
         BallController.Instance.Ball_change_now(pos_index);
         bugets[pos_index] = bugets[4];
         bugets.RemoveAt(4);
-        filed_obj.GetComponent<Buget_move>().move_start(buget_from_pos);
+        filled_obj.GetComponent<Buget_move>().move_start(buget_from_pos);
         bugets[pos_index].GetComponent<Buget_move>().move_start(buget_pos[pos_index]);
         // The full basket goes back to the end as the next spare, keeping five entries.
-        bugets.Add(filed_obj);
+        bugets.Add(filled_obj);
     }
    
 }

@@ -47,12 +47,12 @@ public class GamePlayScript : MonoBehaviour {
         // Each tap adds 90 degrees, so four taps bring a needle back to its starting angle.
         needle_obj.Rotate (0, 0, 90);
         click_part.GetComponent<Transform> ().position = needle_obj.position;
-        ParticleSystem mypartc = click_part.GetComponent<ParticleSystem> ();
+        ParticleSystem click_particles = click_part.GetComponent<ParticleSystem> ();
         // Stopping first restarts the burst at the new position instead of letting the previous
         // one run on.
-        if (mypartc.isPlaying) {
-            mypartc.Stop ();
+        if (click_particles.isPlaying) {
+            click_particles.Stop ();
         }
-        mypartc.Play ();
+        click_particles.Play ();
     }
 }

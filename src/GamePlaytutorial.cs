@@ -73,11 +73,11 @@ public class GamePlaytutorial : MonoBehaviour {
         needle_obj = GameObject.Find (collidername).GetComponent<Transform> ();
         needle_obj.Rotate (0, 0, 90);
         click_part.GetComponent<Transform> ().position = needle_obj.position;
-        ParticleSystem mypartc = click_part.GetComponent<ParticleSystem> ();
-        if (mypartc.isPlaying) {
-            mypartc.Stop ();
+        ParticleSystem click_particles = click_part.GetComponent<ParticleSystem> ();
+        if (click_particles.isPlaying) {
+            click_particles.Stop ();
         }
-        mypartc.Play ();
+        click_particles.Play ();
     }
 
     public void Change_the_position_wall () {

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class Goldbar : MonoBehaviour
 {
-    private int i = 0;
+    private int sprite_index = 0;
     public Sprite [] coin_sprites;
     private bool move_now = false;
     public Transform ui_coin;
-    private Vector2 myVector;
+    private Vector2 ui_coin_pos;
     void  Start()
     {
-        myVector = ui_coin.position;
-        print("Hello:"+myVector);
+        ui_coin_pos = ui_coin.position;
+        print("Hello:"+ui_coin_pos);
     }
     private float start_Time=1;
     private void FixedUpdate()
@@ -20,11 +20,11 @@ public class Goldbar : MonoBehaviour
         start_Time-=Time.deltaTime;
         if (start_Time < 0.9)
         {
-            GetComponent<SpriteRenderer>().sprite = coin_sprites[i];
-            i++;
-            if (i > 9)
+            GetComponent<SpriteRenderer>().sprite = coin_sprites[sprite_index];
+            sprite_index++;
+            if (sprite_index > 9)
             {
-                i = 0;
+                sprite_index = 0;
             }
             // The integer Range gives 1 or 2, so the next frame comes after a 0.05 or 0.1 second
             // wait at random.
@@ -35,8 +35,8 @@ public class Goldbar : MonoBehaviour
         {
             // Flies toward the UI coin position captured in Start and is scored once it is within
             // 0.2 units.
-            transform.position=Vector2.Lerp(transform.position, myVector,0.1f);
-            if (Vector2.Distance(transform.position, myVector) < .2f)
+            transform.position=Vector2.Lerp(transform.position, ui_coin_pos,0.1f);
+            if (Vector2.Distance(transform.position, ui_coin_pos) < .2f)
             {
                 Scripts.DraraRex.ScoreManagerWinLose.Instance.Play_coin_collect();
                 Scripts.DraraRex.ScoreManagerWinLose.Instance.scoreUpdate("GoldCoin");

@@ -13,7 +13,7 @@ public class LevelUIManager : MonoBehaviour {
     public float ui_distance, total_level_content;
     public List<Transform> btn;
     public List<float> myCardDis;
-    GameObject ins_obj;
+    GameObject level_card;
     [Header ("ScrollSnap Properties")]
     public RectTransform panel;
     public RectTransform centertocompare;
@@ -49,14 +49,14 @@ public class LevelUIManager : MonoBehaviour {
         for (int j = 1; j <= howManyLevels; j++) {
             // Cards start at j times the spacing, so the first sits one screen width right of the
             // origin.
-            ins_obj = Instantiate (levelPrefabs, new Vector3 ((j) * ui_distance, 0, 0), Quaternion.identity);
+            level_card = Instantiate (levelPrefabs, new Vector3 ((j) * ui_distance, 0, 0), Quaternion.identity);
             // Assigning parent keeps world position, which is why the scale is reset on the next
             // line.
-            ins_obj.GetComponent<RectTransform> ().parent = Content_Obj.GetComponent<RectTransform> ();
-            ins_obj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
-            ins_obj.transform.GetChild (1).GetComponent<Text> ().text = "level " + j;
-            ins_obj.name = "Level" + j;
-            btn.Add (ins_obj.transform);
+            level_card.GetComponent<RectTransform> ().parent = Content_Obj.GetComponent<RectTransform> ();
+            level_card.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
+            level_card.transform.GetChild (1).GetComponent<Text> ().text = "level " + j;
+            level_card.name = "Level" + j;
+            btn.Add (level_card.transform);
             // Records -38, then -38 minus the spacing, and so on: the panel offset that centres
             // each card.
             myCardDis.Add (-mydis);

@@ -22,7 +22,7 @@ public class LevelUISetUP : MonoBehaviour {
         // A level counts as unlocked when the key unlock<name> holds the name itself; locked cards
         // keep their default lock overlay.
         if (PlayerPrefs.GetString ("unlock" + this.name).Equals ("" + this.name)) {
-            LocedkORUnlocked (false);
+            LockedOrUnlocked (false);
             if (PlayerPrefs.GetString ("Score" + this.name).Equals ("" + this.name)) {
                 SetLockText ("This Level Completed");
                 setLevelColor (Color.yellow);
@@ -36,16 +36,16 @@ public class LevelUISetUP : MonoBehaviour {
 
     }
 
-    public void LocedkORUnlocked (bool mystauts) {
-        UI_Lock.SetActive (mystauts);
+    public void LockedOrUnlocked (bool locked) {
+        UI_Lock.SetActive (locked);
     }
 
     public void SetLockText (string locktxt) {
         Lock_Txt.text = locktxt;
     }
 
-    public void setLevelColor (Color mycolo) {
-        Level_Txt.GetComponent<Text> ().color = mycolo;
+    public void setLevelColor (Color level_color) {
+        Level_Txt.GetComponent<Text> ().color = level_color;
     }
 
     public void PlayLevel () {

@@ -8,46 +8,46 @@ using UnityEngine.UI;
 public class TxtAni : MonoBehaviour {
 
     bool move_now;
-    float star_time;
+    float time_left;
     [SerializeField]
     GameObject buget;
 
-    Vector2 x_pos;
-    Color32 my_color = new Color32 (255, 255, 255, 0);
-    Color32 my_color1 = new Color32 (255, 255, 255, 255);
+    Vector2 screen_pos;
+    Color32 faded_color = new Color32 (255, 255, 255, 0);
+    Color32 shown_color = new Color32 (255, 255, 255, 255);
     void Start () {
-        x_pos = Camera.main.WorldToScreenPoint (buget.GetComponent<Transform> ().position);
+        screen_pos = Camera.main.WorldToScreenPoint (buget.GetComponent<Transform> ().position);
         GetComponent<Text> ().text = "";
-        GetComponent<Transform> ().position = x_pos;
+        GetComponent<Transform> ().position = screen_pos;
     }
 
     void Update () {
         if (move_now) {
-            star_time -= Time.deltaTime;
+            time_left -= Time.deltaTime;
             // It moves up 1 pixel per frame, so the distance travelled depends on frame rate.
-            if (star_time > 0.2f) {
+            if (time_left > 0.2f) {
                 Vector3 new_pos = GetComponent<Transform> ().position;
                 new_pos.y += 1;
                 GetComponent<Transform> ().position = new_pos;
                 // Lerping by deltaTime only gets part way to transparent before the reset.
-                GetComponent<Text> ().color = Color.Lerp (GetComponent<Text> ().color, my_color, Time.deltaTime);
+                GetComponent<Text> ().color = Color.Lerp (GetComponent<Text> ().color, faded_color, Time.deltaTime);
             } else {
                 move_now = false;
                 GetComponent<Text> ().text = "";
-                GetComponent<Transform> ().position = x_pos;
+                GetComponent<Transform> ().position = screen_pos;
                 // Restoring full opacity so the next call starts visible.
-                GetComponent<Text> ().color = my_color1;
+                GetComponent<Text> ().color = shown_color;
             }
 
         }
     }
     public void Text_Animation (string val) {
         // Repositioned on each call in case the camera or the target has moved.
-        x_pos = Camera.main.WorldToScreenPoint (buget.GetComponent<Transform> ().position);
-        GetComponent<Transform> ().position = x_pos;
+        screen_pos = Camera.main.WorldToScreenPoint (buget.GetComponent<Transform> ().position);
+        GetComponent<Transform> ().position = screen_pos;
         move_now = true;
-        star_time = 1f;
-        GetComponent<Text> ().color = my_color1;
+        time_left = 1f;
+        GetComponent<Text> ().color = shown_color;
         GetComponent<Text> ().text = "" + val;
         Debug.Log ("this" + val);
     }

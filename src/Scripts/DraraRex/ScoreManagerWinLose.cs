@@ -35,7 +35,7 @@ namespace Scripts.DraraRex {
         public Animator coinCollect;
 
         float score;
-        float expect_percentage;
+        float win_score;
 
         public ParticleSystem stars_ani;
         public Timer_CS t_call;
@@ -71,7 +71,7 @@ namespace Scripts.DraraRex {
             SetGetStore.Ball_crash_count = 5;
             Life_left.text = SetGetStore.Ball_crash_count.ToString ();
             // 75% of 500 is 375, the score a win needs.
-            expect_percentage = ((SetGetStore.match_point / 100) * 75);
+            win_score = ((SetGetStore.match_point / 100) * 75);
             scwl_ins = this;
         }
 
