@@ -7,10 +7,6 @@ namespace Scripts
 {
     public class AchieveLeader : MonoBehaviour
     {
-        public AchieveLeader()
-        {
-        }
-
         static System.Action<bool> OnDisconnect;
         static System.Action<bool> OnReady;
         static System.Action<bool> OnWaiting;

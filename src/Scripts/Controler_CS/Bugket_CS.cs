@@ -13,15 +13,14 @@ namespace Scripts.Controler_CS
         /// </summary>
         public Bugket_CS()
         {
-            var Dic = new Dictionary<string, int>();
-            Dic.Add("redball", 50);
-            Dic.Add("greenball", 40);
-            Dic.Add("blueball", 30);
-            Dic.Add("yellowball", 20);
-            Dic.Add("pinkball", 10);
-            Dic.Add("cyanball", 60);
-            Dic.Add("GoldCoin", 5);
-            ball_value = Dic;
+            ball_value = new Dictionary<string, int>();
+            ball_value.Add("redball", 50);
+            ball_value.Add("greenball", 40);
+            ball_value.Add("blueball", 30);
+            ball_value.Add("yellowball", 20);
+            ball_value.Add("pinkball", 10);
+            ball_value.Add("cyanball", 60);
+            ball_value.Add("GoldCoin", 5);
         }
 
         [SerializeField] 

@@ -180,9 +180,8 @@ namespace Scripts.DraraRex {
 
         public void Open_WinorLosePanel () {
             Count_down_panel.SetActive (false);
-            // The win threshold is again 75% of match_point, 375 at the usual 500; the tutorial's is
-            // its 70 points.
-            if (SetGetStore.match_score >= (Toutorial_ennabled ? 70 : SetGetStore.match_point * 75 / 100f)) {
+            // The win threshold is win_score, 375 at the usual 500; the tutorial's is its 70 points.
+            if (SetGetStore.match_score >= (Toutorial_ennabled ? 70 : win_score)) {
 
                 Admob_cs.Instance.ShowInterstitial ();
                 WiningPanel.Instance.startWin ();
