@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class TxtAni : MonoBehaviour {
 
     bool move_now;
-    float time_left;
+    float start_time;
     [SerializeField]
     GameObject buget;
 
@@ -23,9 +23,9 @@ public class TxtAni : MonoBehaviour {
 
     void Update () {
         if (move_now) {
-            time_left -= Time.deltaTime;
+            start_time -= Time.deltaTime;
             // It moves up 1 pixel per frame, so the distance travelled depends on frame rate.
-            if (time_left > 0.2f) {
+            if (start_time > 0.2f) {
                 Vector3 new_pos = GetComponent<Transform> ().position;
                 new_pos.y += 1;
                 GetComponent<Transform> ().position = new_pos;
@@ -46,7 +46,7 @@ public class TxtAni : MonoBehaviour {
         screen_pos = Camera.main.WorldToScreenPoint (buget.GetComponent<Transform> ().position);
         GetComponent<Transform> ().position = screen_pos;
         move_now = true;
-        time_left = 1f;
+        start_time = 1f;
         GetComponent<Text> ().color = shown_color;
         GetComponent<Text> ().text = "" + val;
         Debug.Log ("this" + val);
